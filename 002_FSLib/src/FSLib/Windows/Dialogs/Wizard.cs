@@ -118,8 +118,8 @@ namespace FSLib.Windows.Dialogs
         [System.ComponentModel.Description("切换是否显示左侧导航"), System.ComponentModel.DisplayName("是否显示左侧导航")]
         public bool ShowNavigation
         {
-            get { return bodySpliter.Panel1Collapsed; }
-            set { bodySpliter.Panel1Collapsed = value; }
+            get { return !bodySpliter.Panel1Collapsed; }
+            set { bodySpliter.Panel1Collapsed = !value; }
         }
         [System.ComponentModel.Description("标题文字"), System.ComponentModel.DisplayName("标题文字")]
         public virtual string HeaderText { get; set; }

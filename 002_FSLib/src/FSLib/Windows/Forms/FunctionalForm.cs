@@ -75,8 +75,8 @@ namespace FSLib.Windows.Forms
         {
             TaskDialog.Show(
                 this,
-                content, 
                 title,
+                content,
                 MessageBoxButtons.OK,
                 MessageBoxIcon.Information
             );
@@ -112,8 +112,8 @@ namespace FSLib.Windows.Forms
         {
             TaskDialog.Show(
                 this,
-                content, 
                 title,
+                content,
                 MessageBoxButtons.OK,
                 MessageBoxIcon.Stop
             );
@@ -184,7 +184,7 @@ namespace FSLib.Windows.Forms
         ///<returns>如果点击“确定”则返回true,点击“取消”则返回false</returns>
         public bool Question(string content)
         {
-            return Question(content, SR.OK, false);
+            return Question(SR.OK, content, false);
         }
 
         ///<summary>
@@ -195,7 +195,7 @@ namespace FSLib.Windows.Forms
         ///<returns>如果点击“确定”则返回true,点击“取消”则返回false</returns>
         public bool Question(string content, params string[] arguments)
         {
-            return Question(string.Format(content, arguments), SR.OK, false);
+            return Question(SR.OK, string.Format(content, arguments), false);
         }
 
         ///<summary>
@@ -207,7 +207,7 @@ namespace FSLib.Windows.Forms
         ///如果显示“是/否”时选者“是”则返回true,点击“否”则返回false.</returns>
         public bool Question(string content, bool isYesNo)
         {
-            return Question(content, SR.OK, isYesNo);
+            return Question(SR.OK, content, isYesNo);
         }
 
         ///<summary>
@@ -220,7 +220,7 @@ namespace FSLib.Windows.Forms
         ///如果显示“是/否”时选者“是”则返回true,点击“否”则返回false.</returns>
         public bool Question(string content, bool isYesNo, params string[] arguments)
         {
-            return Question(string.Format(content, arguments), SR.OK, isYesNo);
+            return Question(SR.OK, string.Format(content, arguments), isYesNo);
         }
 
         ///<summary>
@@ -275,8 +275,8 @@ namespace FSLib.Windows.Forms
         {
             // The method is static, so the dialog is shown without this form as its owner.
             return TaskDialog.Show(
-                content,
                 title,
+                content,
                 MessageBoxButtons.YesNoCancel,
                 MessageBoxIcon.Question
             );
