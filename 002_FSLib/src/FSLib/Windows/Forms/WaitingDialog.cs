@@ -104,6 +104,9 @@ namespace FSLib.Windows.Forms
                 this.ControlBox = value;
                 // Esc triggers btnCancel only when cancelling is supported.
                 this.CancelButton = value ? btnCancel : null;
+                // Setting CancelButton gives the button DialogResult.Cancel, so a click would also
+                // close the form and ask RequireCancel a second time; the click handler alone does it.
+                btnCancel.DialogResult = DialogResult.None;
                 label1.Visible = btnCancel.Visible = value;
             }
         }
