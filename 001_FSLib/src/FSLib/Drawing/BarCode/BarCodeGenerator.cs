@@ -293,7 +293,7 @@ namespace FSLib.Drawing.BarCode
                         // other non-zero value is drawn ExtendHeight pixels longer.
                         if (DataEncoded[i] != 0)
                         {
-                            int offset = left + LineWidth * i;
+                            float offset = left + LineWidth * i + LineWidth / 2f;
                             g.DrawLine(br, offset, top, offset, top + BarHeight + (DataEncoded[i]==1? 0 : ExtendHeight));
                         }
                     }
