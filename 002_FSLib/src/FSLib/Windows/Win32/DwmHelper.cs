@@ -12,7 +12,7 @@ namespace FSLib.Windows.Win32
         /// </summary>
         public static bool CanDwmEnabled
         {
-            get { return Environment.OSVersion.Version.Major >= 6 && UnsafeNativeMethods.DwmApi.DwmIsCompositionEnabled(); }
+            get { return UnsafeNativeMethods.DwmApi.DwmIsCompositionEnabled(); }
         }
 
         /// <summary>
