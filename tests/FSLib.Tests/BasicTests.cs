@@ -35,7 +35,9 @@ public class BasicTests
     [InlineData(0, 9, 9)]
     public void CurrentPageIndexIsHeldWithinThePagesOnceSizeAndCountAreSet(int pageSize, int index, int held)
     {
-        Assert.Equal(held, new PagingInfo(pageSize, 25, index).CurrntPageIndex);
+        var info = new PagingInfo(pageSize, 25, index);
+        Assert.Equal(held, info.CurrntPageIndex);
+        Assert.Equal((held - 1) * pageSize, info.StartIndex);
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using FSLib.Windows.Config;
 using Microsoft.Win32;
 using Xunit;
@@ -101,6 +102,15 @@ public class ConfigTests : IDisposable
         Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 9), key.ReadDateTime("date"));
         Assert.Equal(new Point(3, 4), key.ReadValue<Point>("xml"));
         Assert.Equal(new Point(5, 6), key.ReadValue<Point>("binary"));
+    }
+
+    [Fact]
+    public void BinaryValueOfAnotherTypeIsRefusedBeforeItIsBuilt()
+    {
+        using var key = root.CreateSubKey(path);
+        key.WriteValue("binary", new Size(5, 6), true);
+
+        Assert.Throws<SerializationException>(() => key.ReadValue<Point>("binary"));
     }
 
     [Fact]

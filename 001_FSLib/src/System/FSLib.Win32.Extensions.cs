@@ -3,6 +3,9 @@ using System.Linq;
 using System.Text;
 using Microsoft.Win32;
 using System.IO;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 
@@ -575,7 +578,8 @@ namespace System
                     stream.Flush();
                     stream.Seek(0, SeekOrigin.Begin);
 
-                    BinaryFormatter b = new BinaryFormatter();
+                    // Only the requested type and the types it is made of may be built.
+                    BinaryFormatter b = new BinaryFormatter { Binder = new ExpectedTypeBinder(type) };
                     T ret = (T)b.Deserialize(stream);
                     stream.Close();
                     return ret;
@@ -645,6 +649,51 @@ namespace System
         public static void Send(this System.Threading.SynchronizationContext context, System.Threading.SendOrPostCallback callback)
         {
             context.Send(callback, null);
+        }
+
+        /// <summary>
+        /// BinaryFormatterが復元してよい型を、指定型とそのフィールド・要素・型引数の型、
+        /// およびそれらだけを型引数に持つmscorlibのジェネリック型(比較子、KeyValuePairなど)に限る
+        /// </summary>
+        sealed class ExpectedTypeBinder : SerializationBinder
+        {
+            readonly HashSet<Type> _expected = new HashSet<Type>();
+
+            public ExpectedTypeBinder(Type type)
+            {
+                Add(type);
+            }
+
+            void Add(Type type)
+            {
+                if (type == null || !_expected.Add(type))
+                {
+                    return;
+                }
+                Add(type.GetElementType());
+                foreach (var argument in type.GetGenericArguments())
+                {
+                    Add(argument);
+                }
+                for (var t = type; t != null; t = t.BaseType)
+                {
+                    foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        Add(field.FieldType);
+                    }
+                }
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !_expected.Contains(type)
+                    && !(type.IsGenericType && type.Assembly == typeof(object).Assembly && type.GetGenericArguments().All(_expected.Contains)))
+                {
+                    throw new SerializationException("Unexpected type in binary value: " + typeName);
+                }
+                return type;
+            }
         }
     }
 

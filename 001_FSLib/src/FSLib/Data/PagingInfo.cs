@@ -65,7 +65,7 @@ namespace FSLib.Data
             PageCount = (int)Math.Ceiling(TotalCount * 1.0 / PageSize);
         }
 
-        public int StartIndex { get { return (_currentPageIndex - 1) * PageSize; } }
+        public int StartIndex { get { return (CurrntPageIndex - 1) * PageSize; } }
 
         public PagingInfo() { }
 

@@ -284,7 +284,8 @@ namespace FSLib.Drawing.BarCode
                 g.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
                 g.Clear(BackColor);
                 //先画条码
-                using (Pen br = new Pen(new SolidBrush(ForColor), LineWidth))
+                using (SolidBrush brush = new SolidBrush(ForColor))
+                using (Pen br = new Pen(brush, LineWidth))
                 {
                     int i;
                     for (i = 0; i < DataEncoded.Length; i++)
