@@ -26,7 +26,7 @@ public class ListViewResourceTests
     {
         var style = ListViewResource.Style(RowStyleType.Normal);
 
-        Assert.Equal(new[] { SystemColors.Window, SystemColors.WindowText, SystemColors.WindowFrame, SystemColors.ActiveCaptionText, SystemColors.WindowFrame },
+        Assert.Equal(new[] { SystemColors.WindowText, SystemColors.Window, SystemColors.WindowFrame, SystemColors.ActiveCaptionText, SystemColors.WindowFrame },
             new[] { style.ForColor, style.BackColor, style.BorderColor, style.CaptionColor, style.LineColor });
     }
 

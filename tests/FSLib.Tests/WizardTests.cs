@@ -188,6 +188,20 @@ public class WizardTests
     }
 
     [Fact]
+    public void StepSelectedBeforeLoadKeepsItsButtonsEnabled()
+    {
+        using var wizard = Create(ThreePages());
+        wizard.CurrentStepIndex = 1;
+        wizard.Show();
+        Application.DoEvents();
+
+        Assert.Equal(1, wizard.CurrentStepIndex);
+        Assert.True(Find(wizard, "btnNext").Enabled);
+        Assert.True(Find(wizard, "btnPrev").Enabled);
+        Assert.True(Find(wizard, "btnCancel").Enabled);
+    }
+
+    [Fact]
     public void ShowNavigationTrueShowsTheLeftPanel()
     {
         using var wizard = new TestWizard();

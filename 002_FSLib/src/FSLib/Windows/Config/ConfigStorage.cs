@@ -24,7 +24,8 @@ namespace FSLib.Windows.Config
             lock (LockObject)
             {
                 var target = _configStorage.GetValue(path);
-                if (target != null && target.IsAlive && !((IConfig)target.Target).Disposed)
+                var live = target == null ? null : (IConfig)target.Target;
+                if (live != null && !live.Disposed)
                 {
                     throw new InvalidOperationException("IConfig with the same path has allready registred.");
                 }
@@ -47,9 +48,10 @@ namespace FSLib.Windows.Config
             lock (LockObject)
             {
                 WeakReference w = _configStorage.GetValue(path);
-                if (w != null && w.IsAlive && !((IConfig)w.Target).Disposed)
+                var config = w == null ? null : (IConfig)w.Target;
+                if (config != null && !config.Disposed)
                 {
-                    return (IConfig)w.Target;
+                    return config;
                 }
                 return null;
             }
@@ -67,12 +69,12 @@ namespace FSLib.Windows.Config
                 {
                     if (storageKey.IsIgnoreCaseEqualTo(path) || storageKey.StartsWith(parentPath, StringComparison.OrdinalIgnoreCase))
                     {
-                        var storage = _configStorage[storageKey];
+                        var storage = (IConfig)_configStorage[storageKey].Target;
                         // Collected entries are skipped, but disposed stores are still returned
                         // here.
-                        if (storage.IsAlive)
+                        if (storage != null)
                         {
-                            configs.Add((IConfig)storage.Target);
+                            configs.Add(storage);
                         }
                     }
                 }

@@ -47,7 +47,7 @@ namespace FSLib.Windows.Controls
                 else
                 {
                     // Members without StyleConfigAttribute get system colours instead.
-                    value = new ColorSchema(SystemColors.Window, SystemColors.WindowText, SystemColors.WindowFrame, SystemColors.ActiveCaptionText, SystemColors.WindowFrame);
+                    value = new ColorSchema(SystemColors.WindowText, SystemColors.Window, SystemColors.WindowFrame, SystemColors.ActiveCaptionText, SystemColors.WindowFrame);
                 }
                 RowStyleCollection.Add(key, value);
             }

@@ -34,7 +34,7 @@ namespace FSLib.Windows.Dialogs
                 {
                     this.CurrentStepIndex = 0;
                 }
-                else
+                else if (_steps.Count == 0)
                 {
                     btnNext.Enabled = btnPrev.Enabled = btnCancel.Enabled = false;
                 }

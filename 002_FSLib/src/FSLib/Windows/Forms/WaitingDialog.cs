@@ -18,6 +18,7 @@ namespace FSLib.Windows.Forms
         private Action<int> _updateProgressCallback;
         private Action<int> _updateProgressMaxCallback;
         private Thread _thread;
+        private bool _workQueued;
 
         /// <summary>
         /// Конструктор
@@ -41,9 +42,11 @@ namespace FSLib.Windows.Forms
             // WorkerCallback must be set before the dialog is shown.
             if (WorkerCallback == null)
                 throw new InvalidOperationException();
-            // The flags are reset each time the dialog is shown, so results from an earlier run do
-            // not carry over.
-            IsCompleted = IsCancelled = IsError = false;
+            // The flags and the cancel button are reset each time the dialog is shown, so results
+            // from an earlier run do not carry over.
+            IsCompleted = IsCancelled = IsError = CancelRequested = false;
+            btnCancel.Enabled = true;
+            _workQueued = true;
             ThreadPool.QueueUserWorkItem(RunWorkCore);   
         }
 
@@ -295,20 +298,21 @@ namespace FSLib.Windows.Forms
 
         private bool InternalRequireCancel()
         {
-            // A task that has finished or not yet started never blocks closing.
-            if (_thread == null || IsCancelled || IsCompleted || IsError) return true;
-            // A running task without cancel support keeps the window open.
-            if (_thread != null && _thread.IsAlive && !SupportCancel) return false;
+            // A task that has finished or was never queued never blocks closing.
+            if (!_workQueued || IsCancelled || IsCompleted || IsError) return true;
+            // A queued or running task without cancel support keeps the window open.
+            if ((_thread == null || _thread.IsAlive) && !SupportCancel) return false;
             if (OnRequireCancel())
             {
                 // Disabled so the user cannot repeat a cancel that is already accepted.
                 btnCancel.Enabled = false;
-                if (_thread != null && _thread.IsAlive)
+                if (_thread == null || _thread.IsAlive)
                 {
                     // With CancelProcessInThread the callback must poll CancelRequested and
-                    // return. Otherwise the abort surfaces as ThreadAbortException in RunWorkCore.
+                    // return. Otherwise the abort surfaces as ThreadAbortException in RunWorkCore;
+                    // a queued task has no thread to abort yet, so it is marked as cancelled.
                     // Either way the window stays open until RunWorkCore closes it.
-                    if (CancelProcessInThread) CancelRequested = true; else _thread.Abort();
+                    if (CancelProcessInThread || _thread == null) CancelRequested = true; else _thread.Abort();
                     return false;
                 }
                 else
@@ -325,8 +329,8 @@ namespace FSLib.Windows.Forms
 
         private void RunWorkCore(object data)
         {
-            // Until the pool thread reaches this line, _thread is null, so a close request in that
-            // gap is allowed at once.
+            // Until the pool thread reaches this line, _thread is null, and a close request in that
+            // gap is handled as one for a running task.
             _thread = Thread.CurrentThread;
             try
             {
@@ -350,12 +354,12 @@ namespace FSLib.Windows.Forms
                 // normally. An error still wins, because RunworkComplete checks IsError first.
                 IsCancelled |= CancelRequested;
                 IsCompleted = !IsError && !IsCancelled;
-                // The thread is cleared before the final Close, so InternalRequireCancel lets the
+                // The flags are set before the final Close, so InternalRequireCancel lets the
                 // window close.
                 _thread = null;
                 // Invoke moves completion to the UI thread and blocks this pool thread until the
                 // events have run and Close has been called.
-                this.Invoke(RunworkComplete);
+                this.Invoke(new Action(RunworkComplete));
             }
         }
 
