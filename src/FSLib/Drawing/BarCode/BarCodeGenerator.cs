@@ -186,28 +186,28 @@ namespace FSLib.Drawing.BarCode
 
             // Only the first symbology registered for the type is used.
             BarCodeSymbologyAttribute attribute = symbologyAttributes[0].Key;
-            IBarCodeSymbology generator = System.Activator.CreateInstance(
+            IBarCodeSymbology symbology = System.Activator.CreateInstance(
                         System.Type.GetType(symbologyAttributes[0].Value)) as IBarCodeSymbology;
 
-            generator.RawData = RawCode;
+            symbology.RawData = RawCode;
 
-            generator.Encode();
+            symbology.Encode();
             // A null Data result means the symbology could not encode RawCode; callers get null,
             // not an exception.
-            if (generator.Data == null)
+            if (symbology.Data == null)
                 return null;
 
             //重新返回格式化后的编码值
-            ValidateCode = generator.ValidateCode;
-            FormatedCode = generator.FormatedData;
-            DataEncoded = generator.Data;
-            int[] formatedDataindexMap = generator.FormatedDataIndexMap;
+            ValidateCode = symbology.ValidateCode;
+            FormatedCode = symbology.FormatedData;
+            DataEncoded = symbology.Data;
+            int[] formatedDataIndexMap = symbology.FormatedDataIndexMap;
 
             // Owner-drawn symbologies return their own picture, so none of the sizing, alignment
             // or colour settings below are applied here.
             if (attribute.OwnerDraw)
             {
-                return generator.DrawImage(this);
+                return symbology.DrawImage(this);
             }
 
             if (AutoDeterminSize || Width == 0)
@@ -222,9 +222,9 @@ namespace FSLib.Drawing.BarCode
                     throw new System.ArgumentException(SR.E_BarCode_001); //条码宽度不能少于1个像素
             }
 
-            int BarHeight = Height;
+            int barHeight = Height;
 
-            SizeF lebelSize = SizeF.Empty;
+            SizeF labelSize = SizeF.Empty;
             if (ShowLabel)
             {
                 //先计算字符所占的区域大小数据
@@ -232,17 +232,17 @@ namespace FSLib.Drawing.BarCode
                 {
                     using (Graphics g = Graphics.FromImage(template))
                     {
-                        lebelSize = g.MeasureString("8", LableFont);
+                        labelSize = g.MeasureString("8", LableFont);
                     }
                 }
                 // The label's height is measured from a single "8" in LableFont, and that height
                 // plus LineLabelSpace is taken out of Height. Height 50, space 0 and a 14-pixel
                 // label leave 36 for bars.
-                BarHeight = Height - LineLabelSpace - (int)lebelSize.Height;
+                barHeight = Height - LineLabelSpace - (int)labelSize.Height;
             }
 
             // Reached when Height is too small to fit the label and its spacing.
-            if (BarHeight <= 0)
+            if (barHeight <= 0)
                 throw new System.ArgumentException(SR.E_BarCode_001);
             int left = 0;
             int top = 0;
@@ -285,7 +285,7 @@ namespace FSLib.Drawing.BarCode
                 g.Clear(BackColor);
                 //先画条码
                 using (SolidBrush brush = new SolidBrush(ForColor))
-                using (Pen br = new Pen(brush, LineWidth))
+                using (Pen pen = new Pen(brush, LineWidth))
                 {
                     int i;
                     for (i = 0; i < DataEncoded.Length; i++)
@@ -295,24 +295,24 @@ namespace FSLib.Drawing.BarCode
                         if (DataEncoded[i] != 0)
                         {
                             float offset = left + LineWidth * i + LineWidth / 2f;
-                            g.DrawLine(br, offset, top, offset, top + BarHeight + (DataEncoded[i]==1? 0 : ExtendHeight));
+                            g.DrawLine(pen, offset, top, offset, top + barHeight + (DataEncoded[i]==1? 0 : ExtendHeight));
                         }
                     }
 
                     // The label row starts LineLabelSpace below the bottom of normal bars, so
                     // extended bars can run into it.
-                    top = top + LineLabelSpace + BarHeight;
+                    top = top + LineLabelSpace + barHeight;
                     //画字符
                     for (i = 0; i < FormatedCode.Length; i++)
                     {
                         // The map gives, for each label character, the module index it sits over;
                         // negative entries are characters with no position and are skipped.
-                        int index = formatedDataindexMap[i];
+                        int index = formatedDataIndexMap[i];
                         if (index >= 0)
                         {
                             int offset = left + LineWidth * index;
                             // The label is drawn with the bar pen's brush, so it takes ForColor.
-                            g.DrawString(FormatedCode[i].ToString(), LableFont, br.Brush, offset, top);
+                            g.DrawString(FormatedCode[i].ToString(), LableFont, pen.Brush, offset, top);
                         }
                     }
                 }
