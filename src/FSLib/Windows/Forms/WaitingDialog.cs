@@ -351,7 +351,7 @@ namespace FSLib.Windows.Forms
             finally
             {
                 // A cooperative cancel counts as cancelled even when the callback returns
-                // normally. An error still wins, because RunworkComplete checks IsError first.
+                // normally. An error still wins, because RunWorkComplete checks IsError first.
                 IsCancelled |= CancelRequested;
                 IsCompleted = !IsError && !IsCancelled;
                 // The flags are set before the final Close, so InternalRequireCancel lets the
@@ -359,11 +359,11 @@ namespace FSLib.Windows.Forms
                 _thread = null;
                 // Invoke moves completion to the UI thread and blocks this pool thread until the
                 // events have run and Close has been called.
-                this.Invoke(new Action(RunworkComplete));
+                this.Invoke(new Action(RunWorkComplete));
             }
         }
 
-        private void RunworkComplete()
+        private void RunWorkComplete()
         {
             if (IsError)
                 OnWorkerError(this.Exception);
