@@ -579,8 +579,8 @@ namespace System
                     stream.Seek(0, SeekOrigin.Begin);
 
                     // Only the requested type and the types it is made of may be built.
-                    BinaryFormatter b = new BinaryFormatter { Binder = new ExpectedTypeBinder(type) };
-                    T ret = (T)b.Deserialize(stream);
+                    BinaryFormatter formatter = new BinaryFormatter { Binder = new ExpectedTypeBinder(type) };
+                    T ret = (T)formatter.Deserialize(stream);
                     stream.Close();
                     return ret;
                 }
@@ -590,9 +590,8 @@ namespace System
                 // String(XMLシリアライズしたもの)
                 using (var sr = new StringReader(v.ToString()))
                 {
-                    XmlSerializer y = new XmlSerializer(type);
-                    var o = (T)y.Deserialize(sr);
-                    return o;
+                    XmlSerializer serializer = new XmlSerializer(type);
+                    return (T)serializer.Deserialize(sr);
                 }
             }
         }
@@ -624,8 +623,8 @@ namespace System
             {
                 using (var stream = new MemoryStream())
                 {
-                    var b = new BinaryFormatter();
-                    b.Serialize(stream, obj);
+                    var formatter = new BinaryFormatter();
+                    formatter.Serialize(stream, obj);
                     stream.Flush();
                     var array = stream.ToArray();
                     WriteValue(key, name, array);
@@ -637,8 +636,8 @@ namespace System
                 var sb = new StringBuilder();
                 using (StringWriter sw = new StringWriter(sb))
                 {
-                    var y = new XmlSerializer(obj.GetType());
-                    y.Serialize(sw, obj);
+                    var serializer = new XmlSerializer(obj.GetType());
+                    serializer.Serialize(sw, obj);
                     sw.Flush();
                     WriteValue(key, name, sb.ToString());
                     sw.Close();
