@@ -527,12 +527,12 @@ namespace FSLib.Windows.Forms
                     _windowSizeTimer = new Timer { Interval = WindowSizeAnimationInterval };
                     _windowSizeTimer.Tick += (s, e) =>
                     {
-                        // Elapsed time is in 100 ns ticks, so dividing by 10000 gives
-                        // milliseconds, and dividing by the total length gives the fraction of the
-                        // run. 500 ms into a 1000 ms animation passes 0.5 to the tween method.
+                        // Elapsed time is in 100 ns ticks, so dividing by TicksPerMillisecond
+                        // gives milliseconds, and dividing by the total length gives the fraction
+                        // of the run. 500 ms into a 1000 ms animation passes 0.5 to the tween method.
                         var progress =
                             WindowSizeAnimationTweenMethod.GetPosition(
-                                (DateTime.Now.Ticks - _windowSizeAnimationBegin.Value.Ticks) / 10000d / WindowSizeAnimationTimeLength);
+                                (DateTime.Now.Ticks - _windowSizeAnimationBegin.Value.Ticks) / (double)TimeSpan.TicksPerMillisecond / WindowSizeAnimationTimeLength);
                         // Past 0.995 the window snaps to the exact target and the timer stops, so
                         // the int truncation below cannot leave it a pixel short.
                         if (progress > 0.995)
