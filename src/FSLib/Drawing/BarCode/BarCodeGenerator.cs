@@ -311,8 +311,8 @@ namespace FSLib.Drawing.BarCode
                         if (index >= 0)
                         {
                             int offset = left + LineWidth * index;
-                            // The label is drawn with the bar pen's brush, so it takes ForColor.
-                            g.DrawString(FormatedCode[i].ToString(), LableFont, pen.Brush, offset, top);
+                            // The label is drawn with the bars' brush, so it takes ForColor.
+                            g.DrawString(FormatedCode[i].ToString(), LableFont, brush, offset, top);
                         }
                     }
                 }
